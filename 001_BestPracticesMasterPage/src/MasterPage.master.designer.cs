@@ -1,0 +1,12 @@
+namespace BestPracticesMasterPage
+{
+
+    public partial class ScopeHolder
+    {
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder head;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder MainContent;
+    }
+}
