@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Telerik.OpenAccess;
-using Telerik.OpenAccess.MetadataMapping;
-using Telerik.OpenAccess.Metadata;
-using Telerik.OpenAccess.Data.Common;
 using TestingPhone = PersistentClasses.TestingPhone;
 
 namespace PersistentClasses

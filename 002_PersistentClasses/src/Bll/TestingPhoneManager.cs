@@ -32,7 +32,7 @@ namespace PersistentClasses.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static TestingPhone GetItem(int? id, IObjectScope scope)
         {
-            return GetItem(id, scope);
+            return TestingPhoneDB.GetItem(id, scope);
         }
     }
 }

@@ -7,10 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Xml.Linq;
 using Telerik.OpenAccess;
-using Telerik.OpenAccess.Exceptions;
-using Telerik.OpenAccess.Data.Common;
-using Telerik.OpenAccess.Query;
-using Telerik.OpenAccess.Metadata;
 using PersistentClasses;
 using PersistentClasses.BO;
 
