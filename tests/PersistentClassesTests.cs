@@ -11,39 +11,43 @@ using Xunit;
 
 namespace Tests
 {
-    public class PersistentClassesTests
+    /// <summary>
+    /// Runs each test in a new folder, made current, holding backend.db made from schema.sql, so that the
+    /// connection string "Data Source=backend.db" opens it; the folder goes with the test.
+    /// </summary>
+    public abstract class DatabaseTest : IDisposable
     {
-        /// <summary>
-        /// Makes backend.db from schema.sql in a new folder and makes that folder current, so that the
-        /// connection string "Data Source=backend.db" opens it; returns the folder.
-        /// </summary>
-        internal static string NewDatabase()
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "backend-test-" + Guid.NewGuid().ToString("N"));
+
+        protected DatabaseTest()
         {
-            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
-            string folder = Path.Combine(Path.GetTempPath(), "backend-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Directory.SetCurrentDirectory(folder);
+            Directory.CreateDirectory(Folder);
+            Directory.SetCurrentDirectory(Folder);
             using (DbConnection connection = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
             {
                 connection.ConnectionString = "Data Source=backend.db";
                 connection.Open();
                 DbCommand command = connection.CreateCommand();
-                command.CommandText = schema;
+                command.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
                 command.ExecuteNonQuery();
             }
-            return folder;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
         }
 
         /// <summary>
         /// Saves Ann Lee (ids 1, phones 1 and 2) and Bob Stone (id 2, phone 3), each in a scope of its own.
         /// </summary>
-        internal static void SavePeople()
+        protected static void SavePeople()
         {
             Save("Ann Lee", "555-0101", "555-0102");
             Save("Bob Stone", "555-0200");
         }
 
-        private static TestingPerson Save(string name, params string[] numbers)
+        protected static TestingPerson Save(string name, params string[] numbers)
         {
             TestingPerson person = new TestingPerson { Name = name };
             foreach (string number in numbers)
@@ -52,11 +56,14 @@ namespace Tests
                 TestingPersonManager.Save(person, scope);
             return person;
         }
+    }
+
+    public class PersistentClassesTests : DatabaseTest
+    {
 
         [Fact]
         public void SaveStoresThePersonWithItsPhones()
         {
-            NewDatabase();
             TestingPerson saved = Save("Ann Lee", "555-0101", "555-0102");
             Assert.Equal(1, saved.Id);
             Assert.Equal(new[] { 1, 2 }, saved.TestingPhones.Select(p => p.Id));
@@ -72,7 +79,6 @@ namespace Tests
         [Fact]
         public void PersonGetListGivesEveryPerson()
         {
-            NewDatabase();
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
             {
@@ -84,7 +90,6 @@ namespace Tests
         [Fact]
         public void PersonGetItemFindsByIdOnly()
         {
-            NewDatabase();
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
             {
@@ -96,7 +101,6 @@ namespace Tests
         [Fact]
         public void DeleteRemovesThePersonById()
         {
-            NewDatabase();
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
                 TestingPersonManager.Delete(new TestingPerson { Id = 1 }, scope);
@@ -107,7 +111,6 @@ namespace Tests
         [Fact]
         public void PhoneGetListGivesEveryPhoneWithItsOwner()
         {
-            NewDatabase();
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
             {
@@ -119,7 +122,6 @@ namespace Tests
         [Fact]
         public void PhoneGetItemFindsById()
         {
-            NewDatabase();
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
             {
@@ -132,7 +134,6 @@ namespace Tests
         [Fact]
         public void UnknownOrNullIdsFindNothingAndDeleteNothing()
         {
-            NewDatabase();
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
             {
@@ -152,13 +153,19 @@ namespace Tests
         [Fact]
         public void ScopeProvidersShareOneScopeAndOpenANewOneEachCall()
         {
-            NewDatabase();
+            BestPracticesMasterPage.ObjectScopeProvider1.AdjustForDynamicLoad();
             PersistentClasses.ObjectScopeProvider1.AdjustForDynamicLoad();
+            Assert.Same(Database.Get("DatabaseConnection1"), BestPracticesMasterPage.ObjectScopeProvider1.Database());
             Assert.Same(Database.Get("DatabaseConnection1"), PersistentClasses.ObjectScopeProvider1.Database());
+            Assert.Same(BestPracticesMasterPage.ObjectScopeProvider1.ObjectScope(), BestPracticesMasterPage.ObjectScopeProvider1.ObjectScope());
             Assert.Same(PersistentClasses.ObjectScopeProvider1.ObjectScope(), PersistentClasses.ObjectScopeProvider1.ObjectScope());
-            using (IObjectScope first = PersistentClasses.ObjectScopeProvider1.GetNewObjectScope())
+            using (IObjectScope first = BestPracticesMasterPage.ObjectScopeProvider1.GetNewObjectScope())
             using (IObjectScope second = PersistentClasses.ObjectScopeProvider1.GetNewObjectScope())
+            {
                 Assert.NotSame(first, second);
+                Assert.NotSame(first, BestPracticesMasterPage.ObjectScopeProvider1.GetNewObjectScope());
+                Assert.NotSame(second, PersistentClasses.ObjectScopeProvider1.ObjectScope());
+            }
         }
     }
 }

@@ -40,6 +40,7 @@ namespace BestPracticesMasterPage
                     }
                 }
                 RadGrid1.DataSource = list[0].TestingPhones;
+                RadGrid1.DataBind();
             }
         }
 
