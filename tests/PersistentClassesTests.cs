@@ -39,7 +39,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Saves Ann Lee (ids 1, phones 1 and 2) and Bob Stone (id 2, phone 3), each in a scope of its own.
+        /// Saves Ann Lee (id 1, phones 1 and 2) and Bob Stone (id 2, phone 3), each in a scope of its own.
         /// </summary>
         protected static void SavePeople()
         {

@@ -157,7 +157,7 @@ namespace Telerik.OpenAccess
             Mapping mapping = Mapping.Of(type);
             List<object[]> rows = new List<object[]>();
             using (DbCommand command = Command("SELECT " + string.Join(", ", mapping.Columns.Select(f => f.Name)) + " FROM " + mapping.Table
-                + (where == null ? "" : " WHERE " + where.Name + " = @p0"), value))
+                + (where == null ? "" : " WHERE " + where.Name + " = @p0"), where == null ? new object[0] : new[] { value }))
             using (DbDataReader reader = command.ExecuteReader())
             {
                 while (reader.Read())
