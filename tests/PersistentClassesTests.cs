@@ -125,7 +125,7 @@ namespace Tests
             SavePeople();
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
             {
-                TestingPhone phone = TestingPhoneManager.GetItem(3, scope);
+                TestingPhone phone = GetPhone(3, scope);
                 Assert.Equal("555-0200", phone.Number);
                 Assert.Equal("Bob Stone", phone.TestingPerson.Name);
             }
@@ -139,8 +139,8 @@ namespace Tests
             {
                 Assert.Null(TestingPersonManager.GetItem(9, scope));
                 Assert.Null(TestingPersonManager.GetItem(null, scope));
-                Assert.Null(TestingPhoneManager.GetItem(9, scope));
-                Assert.Null(TestingPhoneManager.GetItem(null, scope));
+                Assert.Null(GetPhone(9, scope));
+                Assert.Null(GetPhone(null, scope));
                 TestingPersonManager.Delete(new TestingPerson { Id = 9 }, scope);
             }
             using (IObjectScope scope = ObjectScopeProvider1.GetNewObjectScope())
@@ -166,6 +166,17 @@ namespace Tests
                 Assert.NotSame(first, BestPracticesMasterPage.ObjectScopeProvider1.GetNewObjectScope());
                 Assert.NotSame(second, PersistentClasses.ObjectScopeProvider1.ObjectScope());
             }
+        }
+
+        /// <summary>
+        /// Looks a phone up through the manager, catching what it throws in the test's own frames: under Mono, a
+        /// stack overflow that leaves them ends the test host, and the run then passes with the rest unrun.
+        /// </summary>
+        private static TestingPhone GetPhone(int? id, IObjectScope scope)
+        {
+            TestingPhone phone = null;
+            Assert.Null(Record.Exception(() => phone = TestingPhoneManager.GetItem(id, scope)));
+            return phone;
         }
     }
 }
