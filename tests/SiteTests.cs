@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The site as 001_BestPracticesMasterPage/run starts it, on the test's database and a free port.
+    /// The site as BestPracticesMasterPage/run starts it, on the test's database and a free port.
     /// </summary>
     public class SiteTests : DatabaseTest
     {
@@ -26,7 +26,7 @@ namespace Tests
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/Default.aspx";
-            ProcessStartInfo start = new ProcessStartInfo("bash", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_BestPracticesMasterPage/run"));
+            ProcessStartInfo start = new ProcessStartInfo("bash", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../BestPracticesMasterPage/run"));
             start.UseShellExecute = false;
             start.WorkingDirectory = Folder;
             start.EnvironmentVariables["PORT"] = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
