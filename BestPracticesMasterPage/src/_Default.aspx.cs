@@ -8,7 +8,7 @@ namespace BestPracticesMasterPage
     public partial class _Default : System.Web.UI.Page
     {
         private ScopeHolder myScopeHolder;
-        private IObjectScope cashedScope;
+        private IObjectScope cachedScope;
 
            /// <summary>
            /// The scope is taken in Init so that Load and control events share the master page's
@@ -17,7 +17,7 @@ namespace BestPracticesMasterPage
            protected void Page_Init(object sender, EventArgs e)
         {
             myScopeHolder = (ScopeHolder)this.Master;
-            cashedScope = myScopeHolder.Scope;
+            cachedScope = myScopeHolder.Scope;
         }
 
         protected void Page_Load(object sender, EventArgs e)
@@ -26,11 +26,11 @@ namespace BestPracticesMasterPage
             {
                 // The rename only persists inside the transaction; changes made after Commit are
                 // not saved.
-                cashedScope.Transaction.Begin();
-                PersistentClasses.BO.TestingPersonList list = PersistentClasses.Bll.TestingPersonManager.GetList(cashedScope);
+                cachedScope.Transaction.Begin();
+                PersistentClasses.BO.TestingPersonList list = PersistentClasses.Bll.TestingPersonManager.GetList(cachedScope);
                 // Throws if the database holds no persons.
                 list[0].Name = "John Doe";
-                cashedScope.Transaction.Commit();
+                cachedScope.Transaction.Commit();
                 foreach (TestingPerson item in list)
                 {
                     RadTextBox1.Text = RadTextBox1.Text + item.Name.ToString() + ":\n";
@@ -47,9 +47,9 @@ namespace BestPracticesMasterPage
         protected void RadComboBox1_SelectedIndexChanged(object o, Telerik.Web.UI.RadComboBoxSelectedIndexChangedEventArgs e)
         {
             // The selected value must parse as an integer, or this throws FormatException.
-            int itemIndex = int.Parse(RadComboBox1.SelectedValue);
+            int personId = int.Parse(RadComboBox1.SelectedValue);
 
-            RadGrid1.DataSource = PersistentClasses.Bll.TestingPersonManager.GetItem(itemIndex, cashedScope).TestingPhones;
+            RadGrid1.DataSource = PersistentClasses.Bll.TestingPersonManager.GetItem(personId, cachedScope).TestingPhones;
             RadGrid1.DataBind();
         }
 
