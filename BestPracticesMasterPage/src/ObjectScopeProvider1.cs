@@ -57,9 +57,7 @@ namespace BestPracticesMasterPage
         /// </summary>
         public static IObjectScope GetNewObjectScope()
         {
-            Database aDb = Database();
-            IObjectScope scope = aDb.GetObjectScope();
-            return scope;
+            return Database().GetObjectScope();
         }
         #endregion
 

@@ -35,8 +35,7 @@ namespace PersistentClasses
 			    doc.LoadXml(configData);
 				// Same connection name as in Database(), so a later call to Database() reuses this
 				// instance rather than looking it up again.
-				Database db = Telerik.OpenAccess.Database.Get(@"DatabaseConnection1", doc.DocumentElement, new System.Reflection.Assembly[] {me});
-				theObjectScopeProvider1.myDatabase = db;
+				theObjectScopeProvider1.myDatabase = Telerik.OpenAccess.Database.Get(@"DatabaseConnection1", doc.DocumentElement, new System.Reflection.Assembly[] {me});
 			}		
 		}
 
@@ -51,7 +50,7 @@ namespace PersistentClasses
 
 		public static IObjectScope ObjectScope()
 		{
-			Database db = Database();
+			Database();
 
 			// Every caller gets the same scope until the process ends; use GetNewObjectScope for
 			// an independent one.
@@ -65,9 +64,7 @@ namespace PersistentClasses
 		/// </summary>
 		public static IObjectScope GetNewObjectScope()
 		{
-			Database db = Database();
-			IObjectScope retVal = db.GetObjectScope();
-			return retVal;
+			return Database().GetObjectScope();
 		}
 	}
 }

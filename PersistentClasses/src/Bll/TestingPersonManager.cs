@@ -28,8 +28,7 @@ namespace PersistentClasses.Bll
         [DataObjectMethod(DataObjectMethodType.Select, false)]
         public static TestingPerson GetItem(int? id, IObjectScope scope)
         {
-            TestingPerson result = TestingPersonDB.GetItem(id, scope);
-            return result;
+            return TestingPersonDB.GetItem(id, scope);
         }
         /// <summary>
         /// This is the default update method. It calls Save, which adds the person to the scope.

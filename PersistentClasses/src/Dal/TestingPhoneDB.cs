@@ -14,10 +14,7 @@ namespace PersistentClasses.Dal
         /// </summary>
         public static TestingPhone GetItem(int? id, IObjectScope scope)
         {
-            TestingPhone retVal =
-                (from o in scope.Extent<TestingPhone>() where o.Id == id select o).FirstOrDefault();    
-                
-            return retVal;
+            return (from o in scope.Extent<TestingPhone>() where o.Id == id select o).FirstOrDefault();
         }
 
         /// <summary>
