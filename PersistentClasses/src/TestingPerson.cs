@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Xml.Serialization;
 using Telerik.OpenAccess;
-using TestingPhone = PersistentClasses.TestingPhone;
 
 namespace PersistentClasses
 {

@@ -4,7 +4,7 @@ namespace PersistentClasses
     /// Persistent class keyed by the single int field "id"; the field accessors below route reads
     /// and writes through the attached state manager so the ORM can lazy-load and track changes.
     /// </summary>
-    [Telerik.OpenAccess.Persistent(IdentityField=("id"))]
+    [Telerik.OpenAccess.Persistent(IdentityField="id")]
     public class TestingPhone : Telerik.OpenAccess.SPI.dataobjects.PersistenceCapable
 	{
         /// <summary>
