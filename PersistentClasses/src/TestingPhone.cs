@@ -318,7 +318,7 @@ namespace PersistentClasses
         public static int OpenAccessEnhancedGetManagedFieldCount()
         {
             // With no inherited fields this returns 3.
-            return 3 + OpenAccessEnhancedInheritedFieldCount;
+            return OpenAccessEnhancedSlotCount + OpenAccessEnhancedInheritedFieldCount;
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
